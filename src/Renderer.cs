@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using BrataLio.VxLib.Bitmapping;
+
+namespace BrataLio.VxLib {
+	public abstract class Renderer {
+
+		protected QuickMap24 quickMap;
+
+		protected Dictionary<Vertex, Vertex> vertexMap = new Dictionary<Vertex, Vertex>();
+		protected Matrixf4d screenTransform;
+		protected int SCREEN_HEIGHT, SCREEN_WIDTH;
+		protected ListC<Triangle> triangleList = new ListC<Triangle>();
+		protected ListC<Segment> segmentList = new ListC<Segment>();
+		protected ListC<Vertex> vertexList;
+		protected uint diffuse;
+		
+		public abstract void renderScene(Scene scene);
+		
+		public Renderer(QuickMap24 quickMap){
+			this.quickMap = quickMap;
+			this.SCREEN_HEIGHT = quickMap.InnerBitmap.Height;
+			this.SCREEN_WIDTH = quickMap.InnerBitmap.Width;
+			this.screenTransform = Matrixf4d.translation(SCREEN_WIDTH/2, SCREEN_HEIGHT/2, 0);
+		}
+		
+		protected bool facingViewer(Triangle t){
+			return Vectorf4d.dot(t.getNormal(), Vectorf4d.Back()) > 0;
+		}
+		
+		protected void drawSegment(Segment s){
+			drawLine(s.v1.x, s.v1.y, s.v2.x, s.v2.y, s.v1.color, s.v2.color);
+		}
+		
+		protected void drawTriangle(Triangle t){
+			drawLine(t.v1.x, t.v1.y, t.v2.x, t.v2.y, t.v1.color, t.v2.color);
+			drawLine(t.v2.x, t.v2.y, t.v3.x, t.v3.y, t.v2.color, t.v3.color);
+			drawLine(t.v3.x, t.v3.y, t.v1.x, t.v1.y, t.v3.color, t.v1.color);
+		}
+		
+		private void drawLine(float x1, float y1, float x2, float y2, uint col1, uint col2){
+			y1 = SCREEN_HEIGHT - y1;
+			y2 = SCREEN_HEIGHT - y2;
+			if (Mathf.Sqrt(Mathf.Pow(x2 - x1, 2) + Mathf.Pow(y2 - y1, 2)) > 1f)
+				if (col1 == col2)
+	            	quickMap.drawLineU(x1, y1, x2, y2, col1);
+	            else
+	            	quickMap.drawGradientLineU(x1, y1, x2, y2, col1, col2);
+		}
+	}
+	
+	public class WfRenderer: Renderer {
+
+		private bool renderNormals;
+
+		[DefaultValue(false)]
+		[DisplayName("Render normals")]
+		public bool RenderNormals {
+			get { return renderNormals; }
+			set { renderNormals = value;}
+		}
+
+		public WfRenderer(QuickMap24 quickMap): base(quickMap){ }
+		
+		public override void renderScene(Scene scene){
+			quickMap.Graphics.Clear(scene.BackgroundColorC);
+			quickMap.lockBits();
+			scene.preRender();
+			renderRecurse(scene, scene.camera.ModelViewMx, screenTransform*scene.camera.ProjectionMx, scene.camera.Frustum, new ShapePropertyBag(null, null));
+			quickMap.unlockBits();
+		}
+		
+		protected void renderRecurse(Shape shape, Matrixf4d transform, Matrixf4d pcv, Frustum frustum, ShapePropertyBag prop){
+			vertexMap.Clear();
+			triangleList.Clear();
+			segmentList.Clear();
+
+			transform *= shape.Transform;
+			prop = ShapePropertyBag.merge(prop, shape.properties);
+			
+			if((ShapeProperty.Visibility)prop["visibility"].Value == ShapeProperty.Visibility.Visible){
+				diffuse = ((Material)prop["material"].Value).Diffuse;
+				foreach (var v in shape.Vertices){
+					var nv = v.clone();
+					nv.applyTransform(transform);
+					if (!nv.hasColor)
+						nv.color = diffuse;
+					vertexMap.Add(v, nv);
+				}
+				foreach (var t in shape.Triangles)
+					triangleList.Add(t.cloneRemap(vertexMap));
+				foreach (var s in shape.Segments)
+					segmentList.Add(s.cloneRemap(vertexMap));
+
+				vertexList = new ListC<Vertex>(vertexMap);
+				
+				if(RenderNormals)
+					foreach(var t in triangleList){
+						var start = new Vertex(t.getCentrePoint());
+						var end = new Vertex(start + t.getNormal()*10);
+						start.color = ARGB.fromColor(Color.Yellow);
+						end.color = ARGB.fromColor(Color.Yellow);
+						
+						vertexList.Add(start);
+						vertexList.Add(end);
+						segmentList.Add(new Segment(start, end));
+					}
+				
+				triangleList = frustum.clipTriangles(ref triangleList, ref vertexList);
+				segmentList = frustum.clipSegements(ref segmentList, ref vertexList);
+				
+				vertexList.ForEach((Vertex v) => v.applyTransform(pcv).perspectiveDivide());
+				triangleList.ForEach((Triangle t) => { if(facingViewer(t)) drawTriangle(t); });
+				segmentList.ForEach((Segment s) => drawSegment(s));
+			}
+			
+			foreach (var s in shape)
+				renderRecurse(s, transform, pcv, frustum, prop);
+		}
+	}
+}

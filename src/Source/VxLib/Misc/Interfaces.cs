@@ -1,0 +1,5 @@
+namespace BrataLio.VxLib {
+	public interface ITypedCloneable<T> {
+		T clone();
+	}
+}

@@ -1,0 +1,14 @@
+#region Using Directives
+
+
+using BrataLio.VectorT;
+using BrataLio.VxLib;
+#endregion
+
+namespace BrataLio.VxLib {
+  public class Base {
+    Vectorf4d dx = Vectorf4d.Right();
+    Vectorf4d dy = Vectorf4d.Up();
+    Vectorf4d dz = Vectorf4d.Back();
+  } //Base class
+} //Selrovel namespace
