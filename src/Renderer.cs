@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using BrataLio.VxLib.Bitmapping;
+using BrataLio.VxLib.Light;
 
 namespace BrataLio.VxLib {
 	public abstract class Renderer {
@@ -118,6 +119,147 @@ namespace BrataLio.VxLib {
 			
 			foreach (var s in shape)
 				renderRecurse(s, transform, pcv, frustum, prop);
+		}
+	}
+
+	public class PxRenderer: Renderer {
+
+		public enum ShadingType { Inherit, RendererDefault, Wireframe, Flat, Gouraud, Phong }
+
+		private ShadingType defaultShading = ShadingType.Phong;
+		private bool fog;
+		private LightSource light;
+		private ShaderBase flatShader, gouraudShader, phongShader;
+
+		[DefaultValue(ShadingType.Phong)]
+		[DisplayName("Default shading")]
+		public ShadingType DefaultShading {
+			get { return defaultShading; }
+			set { defaultShading = value; }
+		}
+
+		[DefaultValue(false)]
+		[DisplayName("Fog")]
+		public bool Fog {
+			get { return fog; }
+			set { fog = value; }
+		}
+
+		public PxRenderer(QuickMap24 quickMap): base(quickMap){ }
+
+		public override void renderScene(Scene scene){
+			scene.preRender();
+			var zBuffer = new ZBuffer(SCREEN_WIDTH, SCREEN_HEIGHT, ARGB.fromColor(scene.BackgroundColorC), (int)scene.camera.FarPlane);
+			light = scene.LightSource.cloneTransform(scene.camera.ModelViewMx);
+			flatShader = new FlatShader(zBuffer, light, scene.camera);
+			gouraudShader = new GouraudShader(zBuffer, light, scene.camera);
+			phongShader = new PhongShader(zBuffer, light, scene.camera);
+			renderRecurse(scene, scene.camera.ModelViewMx, screenTransform*scene.camera.ProjectionMx, scene.camera.Frustum, new ShapePropertyBag(null, null));
+			quickMap.lockBits();
+			zBuffer.popBlend(quickMap, fog);
+			quickMap.unlockBits();
+		}
+
+		protected void renderRecurse(Shape shape, Matrixf4d transform, Matrixf4d pcv, Frustum frustum, ShapePropertyBag prop){
+			vertexMap.Clear();
+			triangleList.Clear();
+			segmentList.Clear();
+
+			transform *= shape.Transform;
+			prop = ShapePropertyBag.merge(prop, shape.properties);
+
+			if((ShapeProperty.Visibility)prop["visibility"].Value == ShapeProperty.Visibility.Visible){
+				var material = (Material)prop["material"].Value;
+				diffuse = ARGB.setAlpha(material.Diffuse, material.Alpha);
+				foreach (var v in shape.Vertices){
+					var nv = v.clone();
+					nv.applyTransform(transform);
+					if (!nv.hasColor)
+						nv.color = diffuse;
+					vertexMap.Add(v, nv);
+				}
+				foreach (var t in shape.Triangles)
+					triangleList.Add(t.cloneRemap(vertexMap));
+				foreach (var s in shape.Segments)
+					segmentList.Add(s.cloneRemap(vertexMap));
+
+				vertexList = new ListC<Vertex>(vertexMap);
+
+				triangleList = frustum.clipTriangles(ref triangleList, ref vertexList);
+				segmentList = frustum.clipSegements(ref segmentList, ref vertexList);
+
+				var shading = (ShadingType)prop["shading"].Value;
+				if (shading == ShadingType.RendererDefault || shading == ShadingType.Inherit)
+					shading = defaultShading;
+
+				var lit = computeNormals(prop["bumpmap"].HasPresentValue);
+				if (shading == ShadingType.Gouraud){
+					var vm = material.clone();
+					foreach (var v in lit){
+						vm.Diffuse = v.color;
+						v.color = ARGB.copyAlphaFrom(light.illuminate(vm, v.normal, v), v.color);
+					}
+				}
+
+				vertexList.ForEach((Vertex v) => v.applyTransform(pcv).perspectiveDivide());
+
+				var shader = shading == ShadingType.Phong ? phongShader : shading == ShadingType.Gouraud ? gouraudShader : flatShader;
+				foreach (var t in triangleList){
+					if (!facingViewer(t))
+						continue;
+					if (shading == ShadingType.Wireframe){
+						shader.shadeSegment(new Segment(t.v1, t.v2));
+						shader.shadeSegment(new Segment(t.v2, t.v3));
+						shader.shadeSegment(new Segment(t.v3, t.v1));
+					}
+					else
+						shader.shadeTriangle(t, prop, shape.Transform);
+				}
+				segmentList.ForEach((Segment s) => shader.shadeSegment(s));
+			}
+
+			foreach (var s in shape)
+				renderRecurse(s, transform, pcv, frustum, prop);
+		}
+
+		/**
+		 * Sets each vertex normal (and, for bump mapping, its tangent with w = handedness)
+		 * from the faces that share it; returns the vertices of the faces.
+		 */
+		private ICollection<Vertex> computeNormals(bool withTangents){
+			var faces = new Dictionary<Vertex, NormalList[]>();
+			foreach (var t in triangleList){
+				Vectorf4d e1 = t.v2 - t.v1, e2 = t.v3 - t.v1, n = Vectorf4d.cross(e1, e2), tan = null, bit = null;
+				if (n.lengthSquared() == 0)
+					continue;
+				n.normalize();
+				if (withTangents){
+					float du1 = t.v2.texel.x - t.v1.texel.x, dv1 = t.v2.texel.y - t.v1.texel.y;
+					float du2 = t.v3.texel.x - t.v1.texel.x, dv2 = t.v3.texel.y - t.v1.texel.y;
+					float r = du1*dv2 - du2*dv1;
+					tan = r == 0 ? e1 : (e1*dv2 - e2*dv1)/r;
+					bit = r == 0 ? Vectorf4d.cross(n, e1) : (e2*du1 - e1*du2)/r;
+				}
+				foreach (var v in new Vertex[] { t.v1, t.v2, t.v3 }){
+					if (!faces.ContainsKey(v))
+						faces.Add(v, new NormalList[] { new NormalList(), new NormalList(), new NormalList() });
+					faces[v][0].Add(n);
+					if (withTangents){
+						faces[v][1].Add(tan);
+						faces[v][2].Add(bit);
+					}
+				}
+			}
+			foreach (var f in faces){
+				var n = f.Key.normal = f.Value[0].getResultant(Vectorf4d.ZeroVector());
+				if (withTangents){
+					var tan = f.Value[1].getResultant(Vectorf4d.ZeroVector());
+					tan = (tan - n*Vectorf4d.dot(n, tan)).normalize();
+					tan.w = Vectorf4d.dot(Vectorf4d.cross(n, tan), f.Value[2].getResultant(Vectorf4d.ZeroVector())) < 0 ? -1 : 1;
+					f.Key.tangent = tan;
+				}
+			}
+			return faces.Keys;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace BrataLio.VxLib
 
 		private static byte blendByte(byte fromByte, byte toByte, float factor)
 		{
-			return (byte)(fromByte + (byte)(factor * ((int)toByte - (int)fromByte)));
+			return (byte)(fromByte + (int)(factor * ((int)toByte - (int)fromByte)));
 		}
 
 		public static byte blend3A(byte a1, byte a2, float a2w, byte a3, float a3w)

@@ -1,4 +1,3 @@
-using BrataLio.VxLib.Util;
 
 namespace BrataLio.VxLib{
     public sealed class RigidCylinderShape : CompositeShape{

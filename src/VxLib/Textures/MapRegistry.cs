@@ -44,7 +44,8 @@ namespace BrataLio.VxLib
             }
 
             src = new Bitmap(tmp);
-            rv = src.Clone(new Rectangle(0, 0, src.Width, src.Height), PixelFormat.Format24bppRgb);
+            rv = new Bitmap(src.Width, src.Height, PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(rv)) g.DrawImage(src, 0, 0, src.Width, src.Height);
             tmp.Dispose();
             src.Dispose();
             reg.Add(filename, rv);
@@ -61,7 +62,8 @@ namespace BrataLio.VxLib
         public static Bitmap register(Image img)
         {
             Bitmap src = new Bitmap(img);
-            Bitmap rv = src.Clone(new Rectangle(0, 0, src.Width, src.Height), PixelFormat.Format24bppRgb);
+            Bitmap rv = new Bitmap(src.Width, src.Height, PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(rv)) g.DrawImage(src, 0, 0, src.Width, src.Height);
             img.Dispose();
             src.Dispose();
             reg.Add(string.Format("key{0}", ++count), rv);

@@ -2,10 +2,7 @@
 
 
 
-using BrataLio.Graphics;
-using BrataLio.VectorT;
 using BrataLio.VxLib;
-using BrataLio.VxRefl;
 
 #endregion
 

@@ -1,7 +1,6 @@
 #region Using Directives
 
 
-using BrataLio.VectorT;
 #endregion
 
 namespace BrataLio.VxLib {

@@ -11,6 +11,11 @@ namespace BrataLio.VxLib
 {
 	public class Scene : Shape, IDisposable
 	{
+		public enum IconType
+		{
+			GeoContainer = 1
+		}
+
 		public string sceneTitle = "";
 		public string sceneAuthor = "(no author)";
 		private Color bgColorC = Color.Black;

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Drawing.Imaging;
-using BrataLio.VxLib.Util;
 
 namespace BrataLio.VxLib.Bitmapping{
     public class QuickLayer24 : QuickMap24{

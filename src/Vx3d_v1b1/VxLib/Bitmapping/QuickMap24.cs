@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using BrataLio.VxLib.Util;
 
 namespace BrataLio.VxLib.Bitmapping{
     public class QuickMap24 : IDisposable, ITypedCloneable<QuickMap24>{

@@ -7,6 +7,8 @@ namespace BrataLio.VxLib
         public const float PI	= 3.1415927f;
         public const float PI2	= 6.2831853f;
         public const float PIOVER2	= 1.5707964f;
+        public const float Pi	= PI;
+        public const float PiHalf	= PIOVER2;
         public const float PIOVER4	= 0.7853982f;
         public const float PIOVER8	= 0.3926991f;
         public const float PIOVER16	= 0.19634955f;
