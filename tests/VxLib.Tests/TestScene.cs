@@ -4,8 +4,6 @@ using BrataLio.VxLib;
 using BrataLio.VxLib.Bitmapping;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace BrataLio.VxLib.Tests
 {
 	// a 200 x 200 view of the plane z = 0, one world unit to a pixel, y up, origin at the centre
