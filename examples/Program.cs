@@ -27,7 +27,7 @@ namespace BrataLio
 			if (Array.IndexOf(args, "--new-item") >= 0)
 			{
 				NewItemDialog dialog = new NewItemDialog();
-				if (dialog.Show(null, scene) == DialogResult.OK)
+				if (dialog.Show(null, scene) == DialogResult.OK && dialog.Shape != null)
 					scene.Items.addItem(dialog.Shape);
 			}
 
