@@ -1,0 +1,32 @@
+using System.Threading;
+using BrataLio.VxLib;
+using Xunit;
+
+namespace BrataLio.VxLib.Tests
+{
+	// the timers run on the KERNEL32 stand-in (stubs/kernel32.c)
+	public class StopWatchTests
+	{
+		[Fact]
+		public void StopWatchMeasuresAndResets()
+		{
+			var watch = new StopWatch();
+			watch.start();
+			Thread.Sleep(50);
+			watch.stop();
+			Assert.InRange(watch.result(StopWatch.TimeType.MilliSeconds), 40f, 5000f);
+			watch.reset();
+			Assert.Equal(0f, watch.result(StopWatch.TimeType.MilliSeconds));
+		}
+
+		[Fact]
+		public void StaticStopWatchMeasures()
+		{
+			StopWatchStc.start();
+			Thread.Sleep(50);
+			StopWatchStc.stop();
+			Assert.InRange(StopWatchStc.result(StopWatchStc.TimeType.MilliSeconds), 40f, 5000f);
+			Assert.True(Timebase.getTime() > 0);
+		}
+	}
+}
