@@ -99,10 +99,10 @@ namespace BrataLio.VxLib.Tests
 		{
 			var patch = new BezierPatchShape(150, 4);
 			Assert.Equal(25, patch.Vertices.Count);
-			Assert.Equal(0f, patch.getConvexMax().z, 4);
+			Assert.Equal(0f, patch.Vertices.Max(v => v.z), 4);
 			patch.CoreVertices[5].z = 100;
 			patch.update();
-			Assert.True(patch.getConvexMax().z > 10);
+			Assert.True(patch.Vertices.Max(v => v.z) > 10);
 		}
 
 		[Fact]
