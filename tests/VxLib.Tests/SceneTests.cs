@@ -57,6 +57,7 @@ namespace BrataLio.VxLib.Tests
 			var scene = TestScene.create();
 			var patch = new BezierPatchShape(100, 4);
 			scene.Items.addItem(patch);
+			Assert.Equal(25, patch.Vertices.Count);
 			patch.CoreVertices[5].z = 100;
 			scene.preRender();
 			Assert.Equal(0f, patch.Vertices.Max(v => v.z));

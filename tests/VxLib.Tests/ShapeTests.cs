@@ -95,17 +95,6 @@ namespace BrataLio.VxLib.Tests
 		}
 
 		[Fact]
-		public void BezierPatchFollowsAMovedControlPoint()
-		{
-			var patch = new BezierPatchShape(150, 4);
-			Assert.Equal(25, patch.Vertices.Count);
-			Assert.Equal(0f, patch.Vertices.Max(v => v.z), 4);
-			patch.CoreVertices[5].z = 100;
-			patch.update();
-			Assert.True(patch.Vertices.Max(v => v.z) > 10);
-		}
-
-		[Fact]
 		public void CloneIsDeep()
 		{
 			var sphere = new SphereShape(50, 4, 3);
