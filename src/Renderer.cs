@@ -192,10 +192,11 @@ namespace BrataLio.VxLib {
 				if (shading == ShadingType.RendererDefault || shading == ShadingType.Inherit)
 					shading = defaultShading;
 
-				var lit = computeNormals(prop["bumpmap"].HasPresentValue);
+				if (shading == ShadingType.Phong)
+					computeNormals(prop["bumpmap"].HasPresentValue);
 				if (shading == ShadingType.Gouraud){
 					var vm = material.clone();
-					foreach (var v in lit){
+					foreach (var v in computeNormals(false)){
 						vm.Diffuse = v.color;
 						v.color = ARGB.copyAlphaFrom(light.illuminate(vm, v.normal, v), v.color);
 					}

@@ -68,7 +68,7 @@ namespace BrataLio.VxLib
         public string GetComponentName() { return TypeDescriptor.GetComponentName(this, true); }
         public TypeConverter GetConverter() { return TypeDescriptor.GetConverter(this, true); }
         public EventDescriptor GetDefaultEvent() { return TypeDescriptor.GetDefaultEvent(this, true); }
-        public PropertyDescriptor GetDefaultProperty() { return null; }
+        public PropertyDescriptor GetDefaultProperty() { return TypeDescriptor.GetDefaultProperty(this, true); }
         public object GetEditor(Type editorBaseType) { return TypeDescriptor.GetEditor(this, editorBaseType, true); }
         public EventDescriptorCollection GetEvents() { return TypeDescriptor.GetEvents(this, true); }
         public EventDescriptorCollection GetEvents(Attribute[] attributes) { return TypeDescriptor.GetEvents(this, attributes, true); }
