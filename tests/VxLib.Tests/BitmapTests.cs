@@ -10,17 +10,10 @@ namespace BrataLio.VxLib.Tests
 	// bitmap editing and texture maps
 	public class BitmapTests
 	{
-		static Bitmap bitmap(int w, int h, Color col)
-		{
-			var bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb);
-			using (var g = Graphics.FromImage(bmp)) g.Clear(col);
-			return bmp;
-		}
-
 		[Fact]
 		public void BlursAverageNeighbours()
 		{
-			var bmp = bitmap(5, 5, Color.Black);
+			var bmp = TestScene.bitmap(5, 5, Color.Black);
 			bmp.SetPixel(2, 2, Color.White);
 			var layer = new QuickLayer24(ref bmp);
 			layer.blur();
@@ -28,7 +21,7 @@ namespace BrataLio.VxLib.Tests
 			Assert.InRange(bmp.GetPixel(1, 1).R, 1, 254);
 			Assert.Equal(0, bmp.GetPixel(0, 0).R);
 
-			var bmp2 = bitmap(5, 5, Color.Black);
+			var bmp2 = TestScene.bitmap(5, 5, Color.Black);
 			bmp2.SetPixel(2, 2, Color.White);
 			BmpEditor.blur(new QuickMap24(ref bmp2));
 			Assert.InRange(bmp2.GetPixel(2, 2).R, 1, 254);
@@ -41,7 +34,7 @@ namespace BrataLio.VxLib.Tests
 		[InlineData(BmpEditor.GrayscaleAlgorithm.GIMP, 76)]
 		public void GrayscaleLeavesEqualChannels(BmpEditor.GrayscaleAlgorithm algorithm, int gray)
 		{
-			var bmp = bitmap(4, 4, Color.Red);
+			var bmp = TestScene.bitmap(4, 4, Color.Red);
 			BmpEditor.toGrayscale(new QuickMap24(ref bmp), algorithm);
 			var c = bmp.GetPixel(1, 1);
 			Assert.Equal(c.R, c.G);
@@ -52,7 +45,7 @@ namespace BrataLio.VxLib.Tests
 		[Fact]
 		public void LinesRunFromEndToEndInTheirColours()
 		{
-			var bmp = bitmap(30, 30, Color.Black);
+			var bmp = TestScene.bitmap(30, 30, Color.Black);
 			var map = new QuickMap24(ref bmp);
 			map.invert();
 			Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(3, 3).ToArgb());
@@ -73,7 +66,7 @@ namespace BrataLio.VxLib.Tests
 		[Fact]
 		public void QuickMapsReadBytesAndRefuseOtherFormats()
 		{
-			var bmp = bitmap(2, 2, Color.FromArgb(1, 2, 3));
+			var bmp = TestScene.bitmap(2, 2, Color.FromArgb(1, 2, 3));
 			var map8 = new QuickMap8(ref bmp);
 			map8.lockBits();
 			Assert.Equal(3, map8.getPixelB(1, 1));
@@ -87,7 +80,7 @@ namespace BrataLio.VxLib.Tests
 		[Fact]
 		public void MapsFilterAndTile()
 		{
-			var bmp = bitmap(3, 3, Color.Black);
+			var bmp = TestScene.bitmap(3, 3, Color.Black);
 			for (int y = 0; y < 3; y++)
 				bmp.SetPixel(1, y, Color.White);
 			var map = new DiffuseMap(bmp);
@@ -107,12 +100,12 @@ namespace BrataLio.VxLib.Tests
 		[Fact]
 		public void AlphaAndBumpMapsDecodeTheirChannels()
 		{
-			var alpha = new AlphaMap(bitmap(2, 2, Color.FromArgb(10, 20, 200)));
+			var alpha = new AlphaMap(TestScene.bitmap(2, 2, Color.FromArgb(10, 20, 200)));
 			alpha.beginRead();
 			Assert.Equal(200, alpha.read(0.5f, 0.5f));
 			alpha.endRead();
 
-			var bump = new BumpMap(bitmap(2, 2, Color.FromArgb(0, 255, 128)));
+			var bump = new BumpMap(TestScene.bitmap(2, 2, Color.FromArgb(0, 255, 128)));
 			bump.beginRead();
 			var v = bump.read(0.5f, 0.5f);
 			bump.endRead();
@@ -127,7 +120,7 @@ namespace BrataLio.VxLib.Tests
 			var colors = new[] { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Aqua, Color.Fuchsia };
 			var sides = new Bitmap[6];
 			for (int i = 0; i < 6; i++)
-				sides[i] = bitmap(2, 2, colors[i]);
+				sides[i] = TestScene.bitmap(2, 2, colors[i]);
 			var cube = new CubeMap(sides);
 			var directions = new[] { Vectorf4d.Right(), Vectorf4d.Left(), Vectorf4d.Up(), Vectorf4d.Down(), Vectorf4d.Back(), Vectorf4d.Forward() };
 			cube.beginRead();

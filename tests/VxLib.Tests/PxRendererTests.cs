@@ -79,17 +79,6 @@ namespace BrataLio.VxLib.Tests
 			Assert.True(fogged.G > clear.G && fogged.B > clear.B, clear + " " + fogged);
 		}
 
-		static Bitmap filled(Color left, Color right)
-		{
-			var bmp = new Bitmap(8, 8);
-			using (var g = Graphics.FromImage(bmp))
-			{
-				g.Clear(left);
-				using (var b = new SolidBrush(right)) g.FillRectangle(b, 4, 0, 4, 8);
-			}
-			return MapRegistry.register(bmp);
-		}
-
 		[Theory]
 		[InlineData(Gouraud)]
 		[InlineData(Phong)]
@@ -97,7 +86,9 @@ namespace BrataLio.VxLib.Tests
 		{
 			var scene = TestScene.create();
 			var q = TestScene.add(scene, quad(), Color.White, 0);
-			q.properties["diffusemap"].Value = new DiffuseMap(filled(Color.Red, Color.Blue));
+			var bmp = TestScene.bitmap(8, 8, Color.Red);
+			using (var g = Graphics.FromImage(bmp)) g.FillRectangle(Brushes.Blue, 4, 0, 4, 8);
+			q.properties["diffusemap"].Value = new DiffuseMap(bmp);
 			var left = TestScene.render(scene, shading, -25, 0);
 			var right = TestScene.render(scene, shading, 25, 0);
 			Assert.True(left.R > left.B && right.B > right.R, left + " " + right);
@@ -126,7 +117,7 @@ namespace BrataLio.VxLib.Tests
 			var scene = TestScene.create();
 			var q = TestScene.add(scene, quad(), Color.Red, 0);
 			var plain = TestScene.render(scene, Phong, 10, 10);
-			q.properties["bumpmap"].Value = new BumpMap(filled(Color.FromArgb(255, 0, 128), Color.FromArgb(255, 0, 128)));
+			q.properties["bumpmap"].Value = new BumpMap(TestScene.bitmap(8, 8, Color.FromArgb(255, 0, 128)));
 			Assert.NotEqual(plain, TestScene.render(scene, Phong, 10, 10));
 		}
 
@@ -139,7 +130,7 @@ namespace BrataLio.VxLib.Tests
 			var plain = TestScene.render(scene, Phong, -45, -45);
 			var sides = new Bitmap[6];
 			for (int i = 0; i < 6; i++)
-				sides[i] = filled(Color.Lime, Color.Lime);
+				sides[i] = TestScene.bitmap(8, 8, Color.Lime);
 			q.properties["cubemap"].Value = new CubeMap(sides);
 			Assert.NotEqual(plain, TestScene.render(scene, Phong, -45, -45));
 		}

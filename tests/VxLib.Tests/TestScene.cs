@@ -25,6 +25,13 @@ namespace BrataLio.VxLib.Tests
 			return shape;
 		}
 
+		public static Bitmap bitmap(int w, int h, Color col)
+		{
+			var bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb);
+			using (var g = Graphics.FromImage(bmp)) g.Clear(col);
+			return bmp;
+		}
+
 		public static QuickMap24 map()
 		{
 			var bmp = new Bitmap(200, 200, PixelFormat.Format24bppRgb);
