@@ -66,7 +66,7 @@ namespace BrataLio.VxLib {
 		public WfRenderer(QuickMap24 quickMap): base(quickMap){ }
 		
 		public override void renderScene(Scene scene){
-			quickMap.Graphics.Clear(scene.BackgroundColorC);
+			using (var brush = new SolidBrush(scene.BackgroundColorC)) quickMap.Graphics.FillRectangle(brush, 0, 0, SCREEN_WIDTH, SCREEN_HEIGHT);
 			quickMap.lockBits();
 			scene.preRender();
 			renderRecurse(scene, scene.camera.ModelViewMx, screenTransform*scene.camera.ProjectionMx, scene.camera.Frustum, new ShapePropertyBag(null, null));

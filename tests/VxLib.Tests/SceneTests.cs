@@ -134,7 +134,6 @@ namespace BrataLio.VxLib.Tests
 			Assert.Same(c, clipped[0].v2);
 		}
 
-		// a new map for each picture: under Mono a second Graphics.Clear of a map that was locked is not seen by the next lockBits
 		static int count(Scene scene, Color col, bool normals = false)
 		{
 			var map = TestScene.map();
@@ -168,6 +167,18 @@ namespace BrataLio.VxLib.Tests
 			back.append(new QuadShape(100, 1, 1)).flip();
 			TestScene.add(scene, back, Color.Red, 0);
 			Assert.Equal(0, count(scene, Color.Red));
+		}
+
+		[Fact]
+		public void WireframeClearsTheSameMapForTheNextPicture()
+		{
+			var scene = TestScene.create();
+			var quad = TestScene.add(scene, new QuadShape(100, 1, 1), Color.Red, 0);
+			var map = TestScene.map();
+			var renderer = new WfRenderer(map);
+			Assert.Equal(Color.Red.ToArgb(), TestScene.render(scene, renderer, map, -50, 0).ToArgb());
+			quad.Visibility = ShapeProperty.Visibility.Invisible;
+			Assert.Equal(Color.Black.ToArgb(), TestScene.render(scene, renderer, map, -50, 0).ToArgb());
 		}
 	}
 }
