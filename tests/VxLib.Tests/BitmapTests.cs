@@ -27,6 +27,18 @@ namespace BrataLio.VxLib.Tests
 			Assert.InRange(bmp2.GetPixel(2, 2).R, 1, 254);
 			Assert.InRange(bmp2.GetPixel(1, 1).R, 1, 254);
 			Assert.Equal(0, bmp2.GetPixel(0, 0).R);
+			// the blur reads the picture as it was: the spot spreads alike in every direction
+			Assert.InRange(bmp2.GetPixel(3, 3).R, bmp2.GetPixel(1, 1).R - 1, bmp2.GetPixel(1, 1).R + 1);
+		}
+
+		[Fact]
+		public void CloneEditsABitmapOfItsOwn()
+		{
+			var bmp = TestScene.bitmap(2, 2, Color.Black);
+			var copy = new QuickMap24(ref bmp).clone();
+			copy.invert();
+			Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(0, 0).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), copy.InnerBitmap.GetPixel(0, 0).ToArgb());
 		}
 
 		[Theory]

@@ -32,6 +32,11 @@ namespace BrataLio.VxLib.Tests
 			entry(bag, "Diffuse").SetValue(bag, Color.Red);
 			Assert.Equal(ARGB.fromColor(Color.Red), material(shape).Diffuse);
 			Assert.Equal(Color.Red.ToArgb(), ((Color)entry(bag, "Diffuse").GetValue(bag)).ToArgb());
+
+			var diffuse = entry(bag, "Diffuse");
+			Assert.True(diffuse.Equals(entry(bag, "Diffuse")));
+			Assert.False(diffuse.Equals(null));
+			Assert.False(diffuse.Equals(TypeDescriptor.GetProperties(shape)[0]));
 		}
 
 		[Fact]

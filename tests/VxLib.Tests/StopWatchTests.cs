@@ -26,7 +26,12 @@ namespace BrataLio.VxLib.Tests
 			Thread.Sleep(50);
 			StopWatchStc.stop();
 			Assert.InRange(StopWatchStc.result(StopWatchStc.TimeType.MilliSeconds), 40f, 5000f);
-			Assert.True(Timebase.getTime() > 0);
+			var time = Timebase.getTime();
+			Assert.True(time > 0);
+			// getTime is a float: wait until the counter has passed its precision
+			for (int i = 0; i < 100 && Timebase.getTime() == time; i++)
+				Thread.Sleep(50);
+			Assert.True(Timebase.getTime() > time);
 		}
 	}
 }

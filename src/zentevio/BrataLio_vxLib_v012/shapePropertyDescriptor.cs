@@ -27,7 +27,7 @@ namespace BrataLio.VxLib
         public override void ResetValue(object component) { SetValue(component, property.DefaultValue); }
         public override void SetValue(object component, object value) { var x = new PropertyEventArgs(property, value); propertyBag.onSet(x); }
         public override bool ShouldSerializeValue(object component) { return false; }
-        public override bool Equals(object obj) { return (property.Key.Equals(((ShapePropertyDescriptor)obj).property.Key)); }
+        public override bool Equals(object obj) { return obj is ShapePropertyDescriptor && (property.Key.Equals(((ShapePropertyDescriptor)obj).property.Key)); }
         public ShapePropertyDescriptor clone() { return new ShapePropertyDescriptor(this); }
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { if (disposing) property.Dispose(); }

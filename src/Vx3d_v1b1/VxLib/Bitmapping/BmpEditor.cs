@@ -7,16 +7,18 @@ namespace BrataLio.VxLib.Bitmapping{
 
         public static void blur(QuickMap24 qmp){
             uint[] praw = new uint[9];
-            qmp.lockBits();
+            QuickMap24 temp = qmp.clone();
+            qmp.lockBits(); temp.lockBits();
 
             for(int x = 1; x < qmp.InnerBitmap.Width - 1; x++){
                 for(int y = 1; y < qmp.InnerBitmap.Height - 1; y++){
                     for(int i = 0; i < 9; i++){
-                        praw[i] = qmp.getPixelU(x - 1 + i%3, y - 1 + i/3);
+                        praw[i] = temp.getPixelU(x - 1 + i%3, y - 1 + i/3);
                     }
                     qmp.setPixelU(x, y, Blend.blendRGB(praw));
                 }
             }
+            temp.unlockBits(); temp.Dispose(); temp.InnerBitmap.Dispose();
             qmp.unlockBits();
         }
         public static void toGrayscale(QuickMap24 qmp, GrayscaleAlgorithm gAlg){

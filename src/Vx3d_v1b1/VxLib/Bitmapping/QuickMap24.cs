@@ -15,7 +15,7 @@ namespace BrataLio.VxLib.Bitmapping{
             initiate(bmp);
         }
         public unsafe QuickMap24(QuickMap24 qmp){
-            initiate(qmp.InnerBitmap);
+            initiate((Bitmap)qmp.InnerBitmap.Clone());
         }
 
         private void initiate(Bitmap sourceBmp){

@@ -106,6 +106,7 @@ namespace BrataLio.VxLib
 
         public static float getTime()
         {
+            QueryPerformanceCounter(ref time);
             return time;
         }
     }
