@@ -202,7 +202,7 @@ namespace BrataLio.VxLib {
 					}
 				}
 
-				vertexList.ForEach((Vertex v) => v.applyTransform(pcv).perspectiveDivide());
+				vertexList.ForEach((Vertex v) => { v.viewPoint = new Pointf4d(v); v.applyTransform(pcv).perspectiveDivide(); });
 
 				var shader = shading == ShadingType.Phong ? phongShader : shading == ShadingType.Gouraud ? gouraudShader : flatShader;
 				foreach (var t in triangleList){

@@ -83,7 +83,8 @@ namespace BrataLio.VxLib {
 		public override void shadeTriangle(Triangle t, ShapePropertyBag prop, Matrixf4d tfm){
 			var bm = ((Material)prop["material"].Value).clone();
 			bm.Diffuse = Blend.blend3ARGB(t.v1.color, t.v2.color, t.v3.color);
-			finalColor = ARGB.setAlpha(this.light.illuminate(bm, t.getNormal(), t.getCentrePoint()), bm.Alpha);
+			finalColor = ARGB.setAlpha(this.light.illuminate(bm, Vectorf4d.normal(t.v1.viewPoint, t.v2.viewPoint, t.v3.viewPoint),
+			                                                 (t.v1.viewPoint + t.v2.viewPoint + t.v3.viewPoint)/3), bm.Alpha);
 			
 			var rasterList = createRaster(t);
 			
@@ -303,10 +304,10 @@ namespace BrataLio.VxLib {
 				bump.beginRead();
 				foreach (var ru in rasterList){
 					inormal = interpolateNormal(t, ru);
-					itangent = Vectorf4d.normalize(ru.b1*t.v1.tangent*t.v1.tangent.w +
-					                               ru.b2*t.v2.tangent*t.v2.tangent.w +
-					                               ru.b3*t.v3.tangent*t.v3.tangent.w);
-					binormal = Vectorf4d.cross(inormal, itangent).normalize();
+					itangent = Vectorf4d.normalize(ru.b1*t.v1.tangent +
+					                               ru.b2*t.v2.tangent +
+					                               ru.b3*t.v3.tangent);
+					binormal = Vectorf4d.cross(inormal, itangent).normalize()*t.v1.tangent.w;
 					tangentSpaceTfm = Matrixf4d.fromBase(itangent, binormal, inormal)*objTfm*camera.BasisMx;
 					Vectorf4d tc = bump.read(ru.texel);
 					tc.y = -tc.y; //correct signedness
@@ -323,7 +324,7 @@ namespace BrataLio.VxLib {
 				cube = (CubeMap)prop["cubemap"].Value;
 				cube.beginRead();
 				foreach (var ru in rasterList)
-					ru.specular = cube.read(Vectorf4d.reflection(camera.Position - ru.point, ru.normal));
+					ru.specular = cube.read(Vectorf4d.reflection(Pointf4d.Origo() - viewPoint(t, ru), ru.normal));
 				cube.endRead();
 			}
 			else {
@@ -334,10 +335,16 @@ namespace BrataLio.VxLib {
 			foreach (var ru in rasterList){
 				baseMaterial.Diffuse = ru.diffuse;
 				baseMaterial.Specular = ru.specular;
-				viewer = Vectorf4d.normalize(camera.Position - ru.point);
-				finalColor = light.illuminate(baseMaterial, ru.normal, viewer, ru.point);
+				var point = viewPoint(t, ru);
+				viewer = Vectorf4d.normalize(Pointf4d.Origo() - point);
+				finalColor = light.illuminate(baseMaterial, ru.normal, viewer, point);
 				zBuff.push(ru.point, ARGB.setAlpha(finalColor, ru.alpha));
 			}
+		}
+
+		// the view space position of a raster unit, interpolated in perspective
+		Pointf4d viewPoint(Triangle t, RasterUnit ru){
+			return (ru.b1/t.v1.w*t.v1.viewPoint + ru.b2/t.v2.w*t.v2.viewPoint + ru.b3/t.v3.w*t.v3.viewPoint)/(ru.b1/t.v1.w + ru.b2/t.v2.w + ru.b3/t.v3.w);
 		}
 	}
 }

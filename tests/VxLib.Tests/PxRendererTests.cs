@@ -30,13 +30,35 @@ namespace BrataLio.VxLib.Tests
 		[InlineData(Flat)]
 		[InlineData(Gouraud)]
 		[InlineData(Phong)]
+		public void FacesTurnedAlikeToTheLightAreLitAlike(PxRenderer.ShadingType shading)
+		{
+			// the light stands straight in front of the middle between the two faces;
+			// the right one is the mirror of the left, its diagonal turned with it
+			var scene = TestScene.create();
+			foreach (var side in new[] { -1, 1 })
+			{
+				var q = TestScene.add(scene, new QuadShape(60, 1, 1), Color.Red, 0);
+				q.rotate(Matrixf4d.rotation((side + 1)*Mathf.PIOVER4, Vectorf4d.Back()));
+				q.rotate(Matrixf4d.rotation(-side*Mathf.PIOVER4, Vectorf4d.Up()));
+				q.translate(Matrixf4d.translation(side*50, 0, 0));
+			}
+			var left = TestScene.render(scene, shading, -55, 10);
+			var right = TestScene.render(scene, shading, 55, 10);
+			Assert.True(left.R > 0 && System.Math.Abs(left.R - right.R) <= 2, left + " " + right);
+		}
+
+		[Theory]
+		[InlineData(Flat)]
+		[InlineData(Gouraud)]
+		[InlineData(Phong)]
 		public void NearerOpaqueFaceHidesFartherOne(PxRenderer.ShadingType shading)
 		{
 			var scene = TestScene.create();
 			TestScene.add(scene, quad(), Color.Lime, 50);
 			TestScene.add(scene, quad(), Color.Red, 0);
+			// Phong's white highlight adds as much red as blue; the red face behind adds none
 			var c = TestScene.render(scene, shading, 0, 0);
-			Assert.True(c.G > 0 && c.R == 0, c.ToString());
+			Assert.True(c.G > 0 && c.R == c.B, c.ToString());
 		}
 
 		[Theory]
@@ -119,6 +141,16 @@ namespace BrataLio.VxLib.Tests
 			var plain = TestScene.render(scene, Phong, 10, 10);
 			q.properties["bumpmap"].Value = new BumpMap(TestScene.bitmap(8, 8, Color.FromArgb(255, 0, 128)));
 			Assert.NotEqual(plain, TestScene.render(scene, Phong, 10, 10));
+
+			// this map tilts the quad along its u axis, towards the light on the right;
+			// mirrored texels turn u, and so the tilt, away from it
+			scene.LightSource.translate(Matrixf4d.translation(300, 0, 0));
+			q.properties["bumpmap"].Value = new BumpMap(TestScene.bitmap(8, 8, Color.FromArgb(255, 128, 255)));
+			var towards = TestScene.render(scene, Phong, 0, 0);
+			foreach (var v in q.Vertices)
+				v.texel = new Pointf2d(1 - v.texel.x, v.texel.y);
+			var away = TestScene.render(scene, Phong, 0, 0);
+			Assert.True(towards.R > away.R, towards + " " + away);
 		}
 
 		[Fact]
@@ -126,13 +158,13 @@ namespace BrataLio.VxLib.Tests
 		{
 			var scene = TestScene.create();
 			var q = TestScene.add(scene, quad(), Color.Red, 0);
-			// the specular highlight is near the lower left corner
-			var plain = TestScene.render(scene, Phong, -45, -45);
+			// the specular highlight is in the middle, straight in front of the light
+			var plain = TestScene.render(scene, Phong, 0, 0);
 			var sides = new Bitmap[6];
 			for (int i = 0; i < 6; i++)
 				sides[i] = TestScene.bitmap(8, 8, Color.Lime);
 			q.properties["cubemap"].Value = new CubeMap(sides);
-			Assert.NotEqual(plain, TestScene.render(scene, Phong, -45, -45));
+			Assert.NotEqual(plain, TestScene.render(scene, Phong, 0, 0));
 		}
 	}
 }

@@ -265,6 +265,7 @@ namespace BrataLio.VxLib
         public Vectorf4d normal = Vectorf4d.ZeroVector();
         public uint color;
         public Vectorf4d tangent;
+        public Pointf4d viewPoint; // the position in view space, kept when the vertex is projected
         
         public Vertex() : this(0, 0, 0)
         {
