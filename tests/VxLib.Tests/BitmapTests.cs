@@ -39,6 +39,10 @@ namespace BrataLio.VxLib.Tests
 			copy.invert();
 			Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(0, 0).ToArgb());
 			Assert.Equal(Color.White.ToArgb(), copy.InnerBitmap.GetPixel(0, 0).ToArgb());
+
+			var copy8 = new QuickMap8(ref bmp).clone();
+			copy8.InnerBitmap.SetPixel(0, 0, Color.White);
+			Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(0, 0).ToArgb());
 		}
 
 		[Theory]

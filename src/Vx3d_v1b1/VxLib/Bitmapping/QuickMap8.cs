@@ -18,7 +18,7 @@ namespace BrataLio.VxLib.Bitmapping{
             initiate(bmp);
         }
         public unsafe QuickMap8(QuickMap8 qmp){
-            initiate(qmp.InnerBitmap);
+            initiate((Bitmap)qmp.InnerBitmap.Clone());
         }
         private void initiate(Bitmap sourceBmp){
             if(sourceBmp.PixelFormat != PixelFormat.Format24bppRgb){
