@@ -1,6 +1,6 @@
 /*
  * Stand-in for the two KERNEL32 calls that Timebase, StopWatchStc and StopWatch
- * (src/projects/gui_v1c0/src/VxLib/VxLib/base_classes.cs) make through DllImport.
+ * (src/VxLib/base_classes.cs) make through DllImport.
  * Windows is not on these machines; the build compiles this file into libKERNEL32.so
  * beside VxLib.dll, where Mono finds it. The counter is CLOCK_MONOTONIC in nanoseconds.
  */
