@@ -59,7 +59,7 @@ namespace BrataLio
 
         void renderPreview(object sender, EventArgs e)
         {
-            lshape.rotate(Matrixf4d.rotation((float)Math.PI / 64.0f, Vectorf4d.Up()));
+            lshape.rotate(Matrixf4d.rotation(Mathf.PIOVER64, Vectorf4d.Up()));
             this.renderer.renderScene(this.scene);
             picOut.Refresh();
         }

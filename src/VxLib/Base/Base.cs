@@ -10,4 +10,4 @@ namespace BrataLio.VxLib {
     Vectorf4d dy = Vectorf4d.Up();
     Vectorf4d dz = Vectorf4d.Back();
   } //Base class
-} //Selrovel namespace
+} //BrataLio.VxLib namespace

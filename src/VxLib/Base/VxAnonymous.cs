@@ -10,4 +10,4 @@ namespace BrataLio.VxLib {
 
     delegate Action<int> IntActionFactory(int value);
   } //Anonymous class
-} //Selrovel namespace
+} //BrataLio.VxLib namespace

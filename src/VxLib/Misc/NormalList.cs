@@ -19,4 +19,4 @@ namespace BrataLio.VxLib{
       return temp.normalize();
     } //resultant
   } //NormalList class
-} //Selrovel namespace
+} //BrataLio.VxLib namespace

@@ -14,4 +14,4 @@ namespace BrataLio.VxLib {
     } //Pair
     #endregion
   } //Pair structure
-} //Selrovel namespace
+} //BrataLio.VxLib namespace

@@ -23,7 +23,7 @@ namespace BrataLio.VxLib {
 
     private void transform(float radius) {
       applyTransform(Matrixf4d.scaling(radius, radius, radius)
-                                                 .rotate(1.5707964f, Vectorf4d.Left()));
+                                                 .rotate(Mathf.PIOVER2, Vectorf4d.Left()));
     } //transform
 
     public override Primitive.Primitives PrimitiveType {
@@ -31,8 +31,8 @@ namespace BrataLio.VxLib {
     } //get PrimitiveType
 
     protected override Vertex paramFunc(float u, float v) {
-      float U = 6.2831855f * u;
-      float V = 3.1415927f * v - 1.5707964f;
+      float U = Mathf.PI2 * u;
+      float V = Mathf.PI * v - Mathf.PIOVER2;
       return new Vertex(Mathf.Cos(U) * Mathf.Cos(V),
                              Mathf.Sin(U) * Mathf.Cos(V),
                              Mathf.Sin(V));
@@ -98,4 +98,4 @@ namespace BrataLio.VxLib {
       return new Capsule(this);
     } //clone
   } //capsule class
-} //Selrovel namespace
+} //BrataLio.VxLib namespace

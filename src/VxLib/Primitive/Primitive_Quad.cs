@@ -39,4 +39,4 @@ namespace BrataLio.VxLib {
       return new Quad(this);
     } //clone
   } //Quad class
-} //Selrovel namespace
+} //BrataLio.VxLib namespace

@@ -5,4 +5,4 @@
 
 namespace BrataLio.VxLib {
   public class DirectedShape : Shape { }
-} //Selrovel namespace
+} //BrataLio.VxLib namespace
