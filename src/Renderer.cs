@@ -110,7 +110,7 @@ namespace BrataLio.VxLib {
 					}
 				
 				triangleList = frustum.clipTriangles(ref triangleList, ref vertexList);
-				segmentList = frustum.clipSegements(ref segmentList, ref vertexList);
+				segmentList = frustum.clipSegments(ref segmentList, ref vertexList);
 				
 				vertexList.ForEach((Vertex v) => v.applyTransform(pcv).perspectiveDivide());
 				triangleList.ForEach((Triangle t) => { if(facingViewer(t)) drawTriangle(t); });
@@ -186,7 +186,7 @@ namespace BrataLio.VxLib {
 				vertexList = new ListC<Vertex>(vertexMap);
 
 				triangleList = frustum.clipTriangles(ref triangleList, ref vertexList);
-				segmentList = frustum.clipSegements(ref segmentList, ref vertexList);
+				segmentList = frustum.clipSegments(ref segmentList, ref vertexList);
 
 				var shading = (ShadingType)prop["shading"].Value;
 				if (shading == ShadingType.RendererDefault || shading == ShadingType.Inherit)

@@ -46,7 +46,7 @@ namespace BrataLio.VxLib {
 			return result;
 		}
 		
-		public ListC<Segment> clipSegements(ref ListC<Segment> segments, ref ListC<Vertex> vertices){
+		public ListC<Segment> clipSegments(ref ListC<Segment> segments, ref ListC<Vertex> vertices){
 			var result = segments;
 			foreach (var p in planes)
 				result = p.clipSegments(ref result, ref vertices);

@@ -119,7 +119,7 @@ namespace BrataLio.VxLib
         /// <param name="v2">vertex 2.</param>
         /// <param name="v3">vertex 3.</param>
         /// <returns>whether the triangle has all three vertices.</returns>
-        public bool iss(Vertex v1,Vertex v2,Vertex v3)
+        public bool hasAll(Vertex v1,Vertex v2,Vertex v3)
         {
             return has(v1) && has(v2) && has(v3);
         }
