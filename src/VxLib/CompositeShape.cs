@@ -20,10 +20,10 @@ namespace BrataLio.VxLib
 		
 		public CompositeShape append(Shape shape)
 		{
-			Shape shape1 = shape.clone();
-			this.Vertices.AddRange(shape1.Vertices);
-			this.Triangles.AddRange(shape1.Triangles);
-			this.Segments.AddRange(shape1.Segments);
+			Shape copy = shape.clone();
+			this.Vertices.AddRange(copy.Vertices);
+			this.Triangles.AddRange(copy.Triangles);
+			this.Segments.AddRange(copy.Segments);
 			return this;
 		}
 		
@@ -41,7 +41,6 @@ namespace BrataLio.VxLib
 				delegate (Triangle t)
 				{
 					t.flip();
-					return;
 				});
 			return this;
 		}

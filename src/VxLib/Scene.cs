@@ -74,7 +74,6 @@ namespace BrataLio.VxLib
 			
 			base.MaterialOptions["material_presence"].IsReadOnly = true;
 			base.DiffuseMapOptions["diffusemap_presence"].IsReadOnly = true;
-			return;
 		}
 		
 		[DefaultValue("")]
@@ -89,7 +88,6 @@ namespace BrataLio.VxLib
 			set
 			{
 				this.sceneTitle = value;
-				return;
 			}
 		}
 		
@@ -174,7 +172,6 @@ namespace BrataLio.VxLib
 				this.selectedItem = value;
 				this.alignShape.TargetShape = selectedItem;
 				this.obbShape.TargetShape = selectedItem;
-				return;
 			}
 		}
 		
@@ -200,7 +197,6 @@ namespace BrataLio.VxLib
 			set
 			{
 				this.axesShape.properties["visibility"].Value = value;
-				return;
 			}
 		}
 		
@@ -216,7 +212,6 @@ namespace BrataLio.VxLib
 			set
 			{
 				this.lightSource = value;
-				return;
 			}
 		}
 		
@@ -232,7 +227,6 @@ namespace BrataLio.VxLib
 			{
 				this.bgColorU = value;
 				this.bgColorC = ARGB.toColor(value);
-				return;
 			}
 		}
 		
@@ -248,7 +242,6 @@ namespace BrataLio.VxLib
 			{
 				this.bgColorC = value;
 				this.bgColorU = ARGB.fromColor(value);
-				return;
 			}
 		}
 		
@@ -264,28 +257,24 @@ namespace BrataLio.VxLib
 			set
 			{
 				this.trackItem = value;
-				return;
 			}
 		}
 		
 		public void preRender()
 		{
 			updateAll(this);
-			return;
 		}
 		
 		private void updateAll(Shape shape)
 		{
-			foreach (Shape shape1 in shape)
+			foreach (Shape child in shape)
 			{
-				if (shape1.needUpdate)
+				if (child.needUpdate)
 				{
-					shape1.update();
+					child.update();
 				}
-				this.updateAll(shape1);
+				this.updateAll(child);
 			}
-			
-			return;
 		}
 		
 		public void track()
@@ -299,8 +288,6 @@ namespace BrataLio.VxLib
 			{
 				this.camera.LookAt = shape.GlobalTransform.getOffset();
 			}
-			
-			return;
 		}
 		
 		public void clearScene()
