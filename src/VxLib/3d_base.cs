@@ -289,7 +289,7 @@ namespace BrataLio.VxLib
         {
         }
 
-        public Vertex(Vertex v) : base((Pointf4d)v)
+        public Vertex(Vertex v) : base(v)
         {
             this.color = v.color;
             this.texel = v.texel;
@@ -308,7 +308,7 @@ namespace BrataLio.VxLib
 
         public Vertex cloneAdjustTo(Vertex target, float factor)
         {
-            Vertex result = new Vertex((Pointf4d)this + factor * ((Pointf4d)target - (Pointf4d)this));
+            Vertex result = new Vertex(this + factor * (target - this));
             
             result.color = (this.color == target.color) ?
                 this.color : Blend.blendARGB(this.color, target.color, factor);

@@ -63,7 +63,7 @@ namespace BrataLio.VxLib
                 i = target.Vertices.IndexOf(v);
                 p = this.Vertices[i];
                 
-                dirs.Add((Pointf4d)v - p);
+                dirs.Add(v - p);
             }
         }
     }

@@ -92,7 +92,7 @@ namespace BrataLio.VxLib
 		 */
 		public uint getBlend(int zFar, uint bgCol)
 		{
-			uint col = Blend.blendRGB(this.col, bgCol, (float)Mathf.Pow((float)depth / zFar, 4));
+			uint col = Blend.blendRGB(this.col, bgCol, Mathf.Pow((float)depth / zFar, 4));
 			return next != null ? Blend.blendRGBbyAlpha(col, next.getBlend(zFar, bgCol)) : col;
 		}
 	}

@@ -587,42 +587,42 @@ namespace BrataLio.VxLib
 				{
 					ShapeProperty shapeProperty = cubeSideOptBag["cubemap_xpos"];
 					if (shapeProperty.Value != null)
-						e.Value = (Bitmap)shapeProperty.Value;
+						e.Value = shapeProperty.Value;
 					break;
 				}
 				case "cubemap_xneg":
 				{
 					ShapeProperty shapeProperty = cubeSideOptBag["cubemap_xneg"];
 					if (shapeProperty.Value != null)
-						e.Value = (Bitmap)shapeProperty.Value;
+						e.Value = shapeProperty.Value;
 					break;
 				}
 				case "cubemap_ypos":
 				{
 					ShapeProperty shapeProperty = cubeSideOptBag["cubemap_ypos"];
 					if (shapeProperty.Value != null)
-						e.Value = (Bitmap)shapeProperty.Value;
+						e.Value = shapeProperty.Value;
 					break;
 				}
 				case "cubemap_yneg":
 				{
 					ShapeProperty shapeProperty = cubeSideOptBag["cubemap_yneg"];
 					if (shapeProperty.Value != null)
-						e.Value = (Bitmap)shapeProperty.Value;
+						e.Value = shapeProperty.Value;
 					break;
 				}
 				case "cubemap_zpos":
 				{
 					ShapeProperty shapeProperty = cubeSideOptBag["cubemap_zpos"];
 					if (shapeProperty.Value != null)
-						e.Value = (Bitmap)shapeProperty.Value;
+						e.Value = shapeProperty.Value;
 					break;
 				}
 				case "cubemap_zneg":
 				{
 					ShapeProperty shapeProperty = cubeSideOptBag["cubemap_zneg"];
 					if (shapeProperty.Value != null)
-						e.Value = (Bitmap)shapeProperty.Value;
+						e.Value = shapeProperty.Value;
 					break;
 				}
 				case "cubemap_filtering":

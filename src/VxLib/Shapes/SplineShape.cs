@@ -90,10 +90,10 @@ namespace BrataLio.VxLib{
                 for(int j = 0; j <= res; j++){
                     a = 1f - ((float)j / res);
                     temp[i][j] = new Vertex(
-                          (Pointf4d)ctrlMesh[i][0] * B1(a)
-                        + (Pointf4d)ctrlMesh[i][1] * B2(a)
-                        + (Pointf4d)ctrlMesh[i][2] * B3(a)
-                        + (Pointf4d)ctrlMesh[i][3] * B4(a)
+                          ctrlMesh[i][0] * B1(a)
+                        + ctrlMesh[i][1] * B2(a)
+                        + ctrlMesh[i][2] * B3(a)
+                        + ctrlMesh[i][3] * B4(a)
                     );
                 }
             }
@@ -104,10 +104,10 @@ namespace BrataLio.VxLib{
                 for(int k = 0; k <= res; k++){
                     b = (float)k / res;
                     v = new Vertex(
-                          (Pointf4d)temp[0][j] * B1(b)
-                        + (Pointf4d)temp[1][j] * B2(b)
-                        + (Pointf4d)temp[2][j] * B3(b)
-                        + (Pointf4d)temp[3][j] * B4(b)
+                          temp[0][j] * B1(b)
+                        + temp[1][j] * B2(b)
+                        + temp[2][j] * B3(b)
+                        + temp[3][j] * B4(b)
                     );
                     v.texel = new Pointf2d(a, b);
                     mesh[j][k] = v;

@@ -92,7 +92,7 @@ namespace BrataLio.VxLib
         /// <returns>Pointf4d</returns>
         public Pointf4d getCentrePoint()
         {
-            return new Pointf4d((Pointf4d)v1 + (Pointf4d)v2 + (Pointf4d)v3) / 3.0f;
+            return (v1 + v2 + v3) / 3.0f;
         }
 
         /// <summary>
