@@ -394,7 +394,7 @@ namespace BrataLio.VxLib
 		{
 			ShapeProperty tmp;
 
-			//Bags1
+			//Shape and material properties
 			{
 				EditProperty sGet = this.getProperty; EditProperty sSet = this.setProperty;
 
@@ -414,7 +414,7 @@ namespace BrataLio.VxLib
 				mtrlOptBag.add(new ShapeProperty("material_alpha", "Alpha", typeof(byte), false));
 			}
 			
-			//Bags2
+			//Texture map properties
 			{
 				EditProperty sGet = this.getProperty; EditProperty sSet = this.setProperty;
 

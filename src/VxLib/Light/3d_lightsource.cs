@@ -80,8 +80,8 @@ namespace BrataLio.VxLib.Light
 
         protected virtual float winding(Vectorf4d normal, Pointf4d point)
         {
-            Vectorf4d tempdir = Vectorf4d.normalize(this.Position - point);
-            return Utils.clampf(Vectorf4d.dot(normal, tempdir), 0, 1);
+            Vectorf4d lightDir = Vectorf4d.normalize(this.Position - point);
+            return Utils.clampf(Vectorf4d.dot(normal, lightDir), 0, 1);
         }
 
         protected virtual float decay(Pointf4d point)

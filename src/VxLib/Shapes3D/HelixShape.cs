@@ -64,7 +64,7 @@ namespace BrataLio.VxLib
     }
 
     /// <summary>
-    /// Funky Knot Shape
+    /// Parametric Torus Knot Shape
     /// </summary>
     public class TorusKnotShape : ParametricShape
     {
@@ -90,7 +90,7 @@ namespace BrataLio.VxLib
         /// <summary>
         /// Clone constructor
         /// </summary>
-        /// <param name="ks">Funky knot shape to clone</param>
+        /// <param name="ks">Torus knot shape to clone</param>
         protected TorusKnotShape(TorusKnotShape ks) : base(ks)
         {
         }
@@ -129,7 +129,7 @@ namespace BrataLio.VxLib
         /// <summary>
         /// Cloner
         /// </summary>
-        /// <returns>cloned funky knot shape</returns>
+        /// <returns>cloned torus knot shape</returns>
         public override Shape clone()
         {
             return new TorusKnotShape(this);

@@ -38,7 +38,7 @@ namespace BrataLio.VxLib
         }
 
         /// <summary>
-        /// Clone remanping
+        /// Clone remapping
         /// </summary>
         /// <param name="map">map to use</param>
         /// <returns>Segment</returns>

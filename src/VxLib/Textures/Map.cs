@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using System.Drawing;
 using System.Drawing.Imaging;
-using
-BrataLio.VxLib.Bitmapping;
+using BrataLio.VxLib.Bitmapping;
 
 namespace BrataLio.VxLib
 {
