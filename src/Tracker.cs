@@ -124,7 +124,7 @@ namespace BrataLio{
 
 
         private void actionZoom(MouseEventArgs args) {
-            scene.camera.zoomRelTarget((float)args.Y/(float)dy);
+            if (args.Y!=0 && dy!=0) scene.camera.zoomRelTarget((float)args.Y/(float)dy);
         }
 
 
@@ -136,7 +136,7 @@ namespace BrataLio{
 
 
         private void actionLookAtY(MouseEventArgs args) {
-            scene.camera.zoomRelPosition((float)args.Y/(float)dy);
+            if (args.Y!=0 && dy!=0) scene.camera.zoomRelPosition((float)args.Y/(float)dy);
         }
 
 
@@ -153,12 +153,12 @@ namespace BrataLio{
         
 
         private void actionScaleXZ(MouseEventArgs args) {
-            scene.SelectedItem.scale(Matrixf4d.scaling((float)args.X/(float)dx, 1, (float)args.Y/(float)dy));
+            if (args.X!=0 && dx!=0 && args.Y!=0 && dy!=0) scene.SelectedItem.scale(Matrixf4d.scaling((float)args.X/(float)dx, 1, (float)args.Y/(float)dy));
         }
         
 
         private void actionScaleY(MouseEventArgs args) {
-            scene.SelectedItem.scale(Matrixf4d.scaling(1, (float)dy/(float)args.Y, 1));
+            if (args.Y!=0 && dy!=0) scene.SelectedItem.scale(Matrixf4d.scaling(1, (float)dy/(float)args.Y, 1));
         }
         
 

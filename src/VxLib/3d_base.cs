@@ -294,6 +294,7 @@ namespace BrataLio.VxLib
             this.color = v.color;
             this.texel = v.texel;
             this.normal = v.normal;
+            this.tangent = v.tangent;
         }
         
         public bool hasColor

@@ -138,13 +138,13 @@ namespace BrataLio.VxLib
 					ListC<Vertex> vl = this.TargetShape.CoreVertices;
 					i = vl.IndexOf(this.currentVertex) - steps;
 					this.currentVertex = 
-                        vl[i < 0 ? vl.Count + i : i % vl.Count];
+                        vl[(i % vl.Count + vl.Count) % vl.Count];
 					break;
 				case SelectType.Face:
 					ListC<Triangle> tl = this.TargetShape.CoreTriangles;
 					i = tl.IndexOf(this.currentTriangle) - steps;
 					this.currentTriangle =
-						tl[i < 0 ? tl.Count + i : i % tl.Count];
+						tl[(i % tl.Count + tl.Count) % tl.Count];
 					break;
 			}
 			this.needRedraw = true;

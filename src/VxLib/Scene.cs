@@ -19,7 +19,7 @@ namespace BrataLio.VxLib
 		public string sceneTitle = "";
 		public string sceneAuthor = "(no author)";
 		private Color bgColorC = Color.Black;
-		private uint bgColorU;
+		private uint bgColorU = 0xFF000000;
 		private Shape sceneItems = new Shape();
 		public  Camera camera;
 		private Shape selectedItem;
@@ -293,7 +293,7 @@ namespace BrataLio.VxLib
 		public void clearScene()
 		{
 			this.sceneItems.clearItems();
-			this.selectedItem = this;
+			this.SelectedItem = this;
 		}
 	}
 }

@@ -187,7 +187,7 @@ namespace BrataLio.VxLib
 
 		public Pointf4d getConvexMax()
 		{
-			float x = 0, y = 0, z = 0;
+			float x = float.MinValue, y = float.MinValue, z = float.MinValue;
 			foreach (Pointf4d p in this.CoreVertices)
 			{
 				x = Mathf.Max(x, p.x);
@@ -199,7 +199,7 @@ namespace BrataLio.VxLib
 
 		public Pointf4d getConvexMin()
 		{
-			float x = 0, y = 0, z = 0;
+			float x = float.MaxValue, y = float.MaxValue, z = float.MaxValue;
 			foreach (Pointf4d p in this.CoreVertices)
 			{
 				x = Mathf.Min(x, p.x);

@@ -93,12 +93,10 @@ namespace BrataLio.VxLib
         public void tryYieldCubeMap(ShapePropertyBag properties, ShapePropertyBag cubeOptBag)
         {
             Bitmap[] bitmaps = new Bitmap[6];
+            if (Array.Exists(sides, side => this[side].Value == null))
+                return;
             for (int i = 0; i < 6; i++)
-            {
-                if (this[sides[i]].Value == null)
-                    return;
                 bitmaps[i] = MapRegistry.register(new Bitmap((Bitmap)this[sides[i]].Value));
-            }
             properties["cubemap"].Value = new CubeMap(bitmaps);
             cubeOptBag["cubemap_filtering"].IsReadOnly = false;
             cubeOptBag["cubemap_xtile"].IsReadOnly = false;

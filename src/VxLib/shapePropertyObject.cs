@@ -52,7 +52,7 @@ namespace BrataLio.VxLib
         public object Value
         {
             get { return val; }
-            set { if (val is IDisposable) (val as IDisposable).Dispose(); if (value != null) presence = PresenceState.Present; else if (presence == PresenceState.Present) presence = PresenceState.Inherit; val = value; }
+            set { if (val is IDisposable && val != value && val != defaultVal) (val as IDisposable).Dispose(); if (value != null) presence = PresenceState.Present; else if (presence == PresenceState.Present) presence = PresenceState.Inherit; val = value; }
         }
         public object DefaultValue { get { return defaultVal; } set { defaultVal = value; } }
         public Type PropertyType { get { return type; } }

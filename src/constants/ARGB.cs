@@ -138,7 +138,7 @@ namespace BrataLio.VxLib
 		/// <returns>color combined from four bytes.</returns>
 		public static uint fromColor(System.Drawing.Color col)
 		{
-			return fromBytes(255, col.R, col.G, col.B);
+			return fromBytes(col.A, col.R, col.G, col.B);
 		}
 
 		/// <summary>
@@ -152,7 +152,7 @@ namespace BrataLio.VxLib
 			int g = (((int)col) & (int)GREENMASK) >> GREENSHIFT;
 			int b = (((int)col) & (int)BLUEMASK);
 
-			return System.Drawing.Color.FromArgb(r, g, b);
+			return System.Drawing.Color.FromArgb(getAlpha(col), r, g, b);
 		}
 
 		/// <summary>

@@ -142,6 +142,7 @@ namespace BrataLio.VxLib.Tests
 			cube.beginRead();
 			for (int i = 0; i < 6; i++)
 				Assert.Equal(ARGB.fromColor(colors[i]), cube.read(directions[i] + new Vectorf4d(0.1f, 0.2f, 0.1f)));
+			Assert.Equal(ARGB.fromColor(Color.Red), cube.read(new Vectorf4d(1, 1, 0)));
 			cube.endRead();
 
 			Assert.Throws<Exception>(() => new CubeMap(new Bitmap[5]));

@@ -24,6 +24,10 @@ namespace BrataLio.VxLib.Tests
 			Assert.True(ARGB.getGreen(shiny) > 200, ARGB.ToString(shiny));
 			Assert.Equal(facing, phong.illuminate(material, Vectorf4d.Back(), Vectorf4d.Right(), Pointf4d.Origo()));
 
+			phong.HalfLifeDistance = 50;
+			uint far = phong.illuminate(new Material(Color.Black), Vectorf4d.Back(), Vectorf4d.Back(), Pointf4d.Origo());
+			Assert.True(ARGB.getGreen(far) < 100, ARGB.ToString(far));
+
 			phong.DecIntensity = 0;
 			Assert.Equal(black, phong.illuminate(material, Vectorf4d.Back(), Pointf4d.Origo()) | black);
 		}
@@ -60,7 +64,8 @@ namespace BrataLio.VxLib.Tests
 			Assert.Equal(ARGB.fromBytes(10, 235, 225, 215), ARGB.invert(c));
 			Assert.Equal(ARGB.fromBytes(255, 20, 30, 40), ARGB.copyRGBFrom(white, c) | black);
 			Assert.Equal(ARGB.fromBytes(10, 255, 255, 255), ARGB.copyAlphaFrom(white, c));
-			Assert.Equal(Color.FromArgb(20, 30, 40), ARGB.toColor(c));
+			Assert.Equal(Color.FromArgb(10, 20, 30, 40), ARGB.toColor(c));
+			Assert.Equal(c, ARGB.fromColor(ARGB.toColor(c)));
 			Assert.True(ARGB.isOpaque(white) && !ARGB.isOpaque(c) && ARGB.IsTransparent(0x00123456));
 			Assert.Equal("10,20,30,40", ARGB.ToString(c));
 		}

@@ -52,6 +52,8 @@ namespace BrataLio.VxLib.Tests
 			}
 			Assert.Throws<Exception>(() => SymbolAssembler.assemble("#", sheet));
 			Assert.Throws<Exception>(() => SymbolAssembler.assemble("", sheet));
+			MapRegistry.Dispose();
+			Assert.Equal(24, SymbolAssembler.assemble("I", MapRegistry.register(Path.Combine(dir, "Symboltable2b.gif"))).Height);
 		}
 	}
 }

@@ -79,10 +79,19 @@ namespace BrataLio.VxLib.Tests
 			Assert.False(entry(bag, "Filtering").IsReadOnly);
 			entry(bag, "Filtering").SetValue(bag, Map.FilterMode.Nearest);
 			Assert.Equal(Map.FilterMode.Nearest, map.Filtering);
+			shape.properties["diffusemap"].Value = map;
+			map.beginRead();
+			Assert.Equal(ARGB.fromColor(Color.Orange), map.read(0.5f, 0.5f));
+			map.endRead();
 
 			entry(bag, "Image").SetValue(bag, null);
 			Assert.Null(shape.properties["diffusemap"].Value);
 			Assert.True(entry(bag, "Filtering").IsReadOnly);
+
+			var image = new ShapeProperty("image", new Bitmap(2, 2), false, ShapeProperty.PresenceState.Present);
+			image.Value = img;
+			image.Value = image.DefaultValue;
+			Assert.Equal(2, ((Bitmap)image.Value).Width);
 		}
 
 		[Fact]

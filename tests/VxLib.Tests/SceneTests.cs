@@ -29,6 +29,7 @@ namespace BrataLio.VxLib.Tests
 			Assert.Same(scene.Items, scene[4]);
 			Assert.Same(scene.MeshDesignTool, scene[5]);
 			Assert.IsType<PhongLight>(scene[6]);
+			Assert.Equal(ARGB.fromColor(scene.BackgroundColorC), scene.BackgroundColorU);
 		}
 
 		[Fact]
@@ -49,6 +50,8 @@ namespace BrataLio.VxLib.Tests
 			scene.clearScene();
 			Assert.Equal(0, scene.Items.countItems());
 			Assert.Same(scene, scene.SelectedItem);
+			Assert.Same(scene, obb.TargetShape);
+			Assert.Same(scene, aligner.TargetShape);
 		}
 
 		[Fact]
@@ -58,6 +61,7 @@ namespace BrataLio.VxLib.Tests
 			var patch = new BezierPatchShape(100, 4);
 			scene.Items.addItem(patch);
 			Assert.Equal(25, patch.Vertices.Count);
+			patch.clone();
 			patch.CoreVertices[5].z = 100;
 			scene.preRender();
 			Assert.Equal(0f, patch.Vertices.Max(v => v.z));

@@ -43,6 +43,7 @@ namespace BrataLio.VxLib.Tests
 			Assert.Equal(2 * xRes * 3, capsule.Triangles.Count);
 			Assert.True(capsule.Triangles.All(t => capsule.Vertices.Contains(t.v1) && capsule.Vertices.Contains(t.v2) && capsule.Vertices.Contains(t.v3)));
 			assertRadius(capsule, 30);
+			Assert.Equal(seam, ((Primitive)capsule.clone()).Seam);
 		}
 
 		[Fact]
@@ -92,6 +93,8 @@ namespace BrataLio.VxLib.Tests
 			var grid = new SimpleGridShape(100, 5);
 			Assert.Equal(12, grid.Segments.Count);
 			Assert.Equal(100f, grid.getConvexMax().x, 4);
+			var segment = new SegmentShape(new Vertex(10, -20, 30), new Vertex(40, -50, 60));
+			Assert.Equal(new[] { 10f, -50f, 30f, 40f, -20f, 60f }, new[] { segment.getConvexMin().x, segment.getConvexMin().y, segment.getConvexMin().z, segment.getConvexMax().x, segment.getConvexMax().y, segment.getConvexMax().z });
 		}
 
 		[Fact]
@@ -99,7 +102,9 @@ namespace BrataLio.VxLib.Tests
 		{
 			var sphere = new SphereShape(50, 4, 3);
 			sphere.addItem(new SegmentShape(new Vertex(0, 0, 0), new Vertex(1, 1, 1)));
+			sphere.Vertices[0].tangent = Vectorf4d.Right();
 			var copy = sphere.clone();
+			Assert.Equal(1f, copy.Vertices[0].tangent.x);
 			Assert.True(copy.Triangles.All(t => copy.Vertices.Contains(t.v1) && copy.Vertices.Contains(t.v2) && copy.Vertices.Contains(t.v3)));
 			Assert.Same(copy[0].Vertices[1], copy[0].Segments[0].v2);
 			copy.Vertices[0].x += 10;

@@ -11,7 +11,7 @@ namespace BrataLio.VxLib.Tests
 		static Scene scene;
 		static Shape item;
 
-		static void drag(Tracker3d.TrackMode mode, MouseButtons button)
+		static void drag(Tracker3d.TrackMode mode, MouseButtons button, int x = 100, int y = 100, int toX = 120, int toY = 130)
 		{
 			scene = TestScene.create();
 			item = new QuadShape(100, 1, 1);
@@ -21,8 +21,8 @@ namespace BrataLio.VxLib.Tests
 			scene.MeshDesignTool.activate();
 			scene.MeshDesignTool.toggleSelection();
 			var tracker = new Tracker3d(scene) { TrackingMode = mode };
-			tracker.grip(new MouseEventArgs(button, 1, 100, 100, 0));
-			tracker.move(new MouseEventArgs(button, 0, 120, 130, 0));
+			tracker.grip(new MouseEventArgs(button, 1, x, y, 0));
+			tracker.move(new MouseEventArgs(button, 0, toX, toY, 0));
 			tracker.drop();
 			Assert.False(tracker.isEngaged);
 			tracker.move(new MouseEventArgs(button, 0, 300, 300, 0));
@@ -50,6 +50,10 @@ namespace BrataLio.VxLib.Tests
 			assertCamera(500, scene.camera.Position.z, 0);
 			drag(Tracker3d.TrackMode.Pan, MouseButtons.Right);
 			assertCamera(650, 650, 0);
+			drag(Tracker3d.TrackMode.Pan, MouseButtons.Right, 100, 0, 100, 30);
+			assertCamera(500, 500, 0);
+			drag(Tracker3d.TrackMode.LookAt, MouseButtons.Right, 100, 100, 100, 0);
+			assertCamera(500, 500, 0);
 		}
 
 		[Fact]
@@ -73,6 +77,10 @@ namespace BrataLio.VxLib.Tests
 			assertItem(0, 0, 0, 1.2f, 1.3f);
 			drag(Tracker3d.TrackMode.Scale, MouseButtons.Right);
 			Assert.Equal(100f / 130f, item.Transform.getScaling().y, 4);
+			drag(Tracker3d.TrackMode.Scale, MouseButtons.Left, 0, 0);
+			assertItem(0, 0, 0, 1, 1);
+			drag(Tracker3d.TrackMode.Scale, MouseButtons.Right, 100, 100, 100, 0);
+			Assert.Equal(1f, item.Transform.getScaling().y);
 
 			drag(Tracker3d.TrackMode.Rotate, MouseButtons.Left);
 			var n = item.Transform * Vectorf4d.Back();
@@ -111,6 +119,8 @@ namespace BrataLio.VxLib.Tests
 			Assert.Equal(1, designer.getCurrentIndex());
 			designer.stepBackward(3);
 			Assert.Equal(2, designer.getCurrentIndex());
+			designer.stepBackward(9);
+			Assert.Equal(1, designer.getCurrentIndex());
 			designer.SelectionType = MeshDesigner.SelectType.Face;
 			Assert.Equal(0, designer.getCurrentIndex());
 			designer.stepBackward(1);

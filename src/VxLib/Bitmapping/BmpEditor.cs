@@ -46,6 +46,7 @@ namespace BrataLio.VxLib.Bitmapping{
             qmp.Graphics.DrawImage(temp, destRect, 0, 0, temp.Width, 
                 temp.Height, GraphicsUnit.Pixel, imgAttr);
             imgAttr.Dispose();
+            temp.Dispose();
         }
     }
 }

@@ -60,6 +60,9 @@ namespace BrataLio.VxLib.Bitmapping{
         }
         protected virtual void Dispose(bool disposing){
             unlockBits();
+            if(disposing){
+                graphics.Dispose();
+            }
         }
     }
 }

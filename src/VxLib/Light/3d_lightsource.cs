@@ -38,6 +38,7 @@ namespace BrataLio.VxLib.Light
         public LightSource(Pointf4d position, uint lightCol)
         {
             this.Position = position;
+            this.lightCol = lightCol;
             this.properties["label"].Value = "PointLight";
             this.properties["material"].Value = new Material(Color.LightYellow);
             this.properties["shading"].Value = PxRenderer.ShadingType.Wireframe;
@@ -146,7 +147,7 @@ namespace BrataLio.VxLib.Light
         public float HalfLifeDistance
         {
             get { return diffuseComp.HalfLifeDistance; }
-            set { diffuseComp.HalfLifeDistance = Utils.clampf(value, 0, value); }
+            set { diffuseComp.HalfLifeDistance = specularComp.HalfLifeDistance = Utils.clampf(value, 0, value); }
         }
 
         public override LightSource cloneTransform(Matrixf4d m)

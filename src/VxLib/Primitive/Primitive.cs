@@ -35,6 +35,7 @@ namespace BrataLio.VxLib {
         /// <summary>Protected copy constructor, use Primitive.Clone() instead.</summary>   
         protected Primitive(Primitive primitive) : base(primitive) {
             mesh=primitive.mesh.clone();
+            seamType=primitive.seamType;
         }
 
 

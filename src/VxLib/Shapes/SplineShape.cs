@@ -8,7 +8,7 @@ namespace BrataLio.VxLib{
         // --------------------------------------------------
         protected SplineShape(SplineShape sm) : base(sm){
             copy2dArray(sm.ctrlMesh, ref ctrlMesh);
-            this.sourceQuad  = sm.sourceQuad;
+            this.sourceQuad  = (QuadShape)sm.sourceQuad.clone();
         }
         public SplineShape(QuadShape sourceQuad){ 
             this.sourceQuad = sourceQuad;

@@ -80,6 +80,7 @@ namespace BrataLio.VxLib
             {
                 entry.Value.Dispose();
             }
+            reg.Clear();
 		}
     }
 }

@@ -65,7 +65,11 @@ namespace BrataLio.VxLib
             {
                 raw = symbolStr.IndexOf(text[i]);
                 if (raw == -1)
+                {
+                    g.Dispose();
+                    assembled.Dispose();
                     throw new Exception("SymbolAssembler: Provided symbol unavailable");
+                }
 
                 col = (raw % symbolHorizontal) * width + raw % symbolHorizontal;
                 row = (raw / symbolHorizontal) * height + raw / symbolHorizontal;

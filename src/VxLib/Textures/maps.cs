@@ -340,7 +340,7 @@ namespace BrataLio.VxLib
             yAbs = Mathf.Abs(r.y);
             zAbs = Mathf.Abs(r.z);
 
-            if (xAbs > yAbs && xAbs > zAbs)
+            if (xAbs >= yAbs && xAbs >= zAbs)
             {
                 if (r.x > 0.0f)
                 {
@@ -351,7 +351,7 @@ namespace BrataLio.VxLib
                     return readSide(LEFT, sign[X, NEG, U] * r.z, sign[X, NEG, V] * r.y, xAbs);
                 }
             }
-            else if (yAbs > xAbs && yAbs > zAbs)
+            else if (yAbs >= zAbs)
             {
                 if (r.y > 0.0f)
                 {
